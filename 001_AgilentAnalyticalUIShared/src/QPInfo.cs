@@ -40,6 +40,7 @@ namespace Agilent.Analytical.UIShared
     private bool m_allowEmpty;
     private bool m_allowZero;
     private bool m_allowOverRange;
+    private bool m_prohibitDecimal;
     private bool m_isInRange = true;
     private bool m_isValid = true;
     /// <summary>
@@ -262,6 +263,16 @@ namespace Agilent.Analytical.UIShared
       {
         m_allowOverRange = value;
         NotifyPropertyChanged("AllowOverRange");
+      }
+    }
+
+    public bool ProhibitDecimal
+    {
+      get { return m_prohibitDecimal; }
+      set
+      {
+        m_prohibitDecimal = value;
+        NotifyPropertyChanged("ProhibitDecimal");
       }
     }
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Agilent.Analytical.UIShared.Properties;
 
 namespace Agilent.Analytical.UIShared
 {
@@ -49,11 +48,11 @@ namespace Agilent.Analytical.UIShared
                     m_height=Height;
                 }
 
-                rampGrid.Visible=false;
+                rampGrid.Visible=rampGrid.Enabled=false;
                 Height=txtPRValue.Height+2;
             }
             else {
-                rampGrid.Visible=true;
+                rampGrid.Visible=rampGrid.Enabled=true;
 
                 if(m_height<=0) {
                     m_height=txtPRValue.Height+rampGrid.Height+22;
@@ -843,7 +842,7 @@ namespace Agilent.Analytical.UIShared
                 lblRampMessage.Text=string.Empty;
             }
             else {
-                lblRampMessage.Visible=true;
+                lblRampMessage.Visible=!m_noTable;
                 lblRampMessage.Text=(fRunTime>gcRunTime) ? i18N.RampMsgLimitedToRunTimeMax : i18N.RampMsgExtendedToRunTime;
                 PositionRampMessage();
             }
@@ -866,6 +865,10 @@ namespace Agilent.Analytical.UIShared
             // reads by ramp rate, the value that is constrained to be
             // the last non-void row of the ramp grid (always second-to-last,
             // since a new row exists at default values)
+
+            if(rampGrid.Rows.Count<=0) {
+                return -1;
+            }
 
             int row=0;
             for(int i=1; i<rampGrid.RowCount; i++) {
@@ -1053,6 +1056,11 @@ namespace Agilent.Analytical.UIShared
             // so it is safe to call from OnRampChanging or OnRampChanged
 
             RampLine row=new RampLine();
+
+            // Rows past the end give an empty RampLine.
+            if(gridRow>=rampGrid.Rows.Count) {
+                return row;
+            }
 
             // first row has null ramp rate
             if(gridRow>0) {

@@ -237,6 +237,24 @@ namespace Agilent.Analytical.UIShared
 			get { return this.txtActual; }
 		}
 
+		[System.ComponentModel.Browsable(false)]
+		public Label SetpointLabel
+		{
+			get { return lblLeftSetpointText; }
+		}
+
+		[System.ComponentModel.Browsable(false)]
+		public Label SetpointHeader
+		{
+			get { return lblSetpointHeader; }
+		}
+
+		[System.ComponentModel.Browsable(false)]
+		public Label ActualHeader
+		{
+			get { return lblActualHeader; }
+		}
+
 		/// <summary>
 		/// Gets or sets whether actual is visible
 		/// </summary>
@@ -1312,6 +1330,7 @@ namespace Agilent.Analytical.UIShared
 			this.m_qtyProvider.SetEmptyPrompt(tb, info.EmptyPrompt);
 			this.m_qtyProvider.SetNumericFormat(tb, info.NumericFormat);
 			this.m_qtyProvider.SetRange(tb, info.MinValue, info.MaxValue);
+			this.m_qtyProvider.SetProhibitDecimal(tb, info.ProhibitDecimal);
 			this.Refresh();
 		}
 

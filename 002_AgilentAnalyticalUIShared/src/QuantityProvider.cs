@@ -42,6 +42,10 @@ namespace Agilent.Analytical.UIShared
     ///
     /// <seealso cref="ProvidePropertyAttribute">Used to define the available extender properties this QuantityProvider can manage.</seealso>
     ///
+    [ProvideProperty("ActualDivider", typeof(Control))]
+    [ProvideProperty("ActualBackground", typeof(Control))]
+    [ProvideProperty("ActualForeground", typeof(Control))]
+    [ProvideProperty("ActualFormat", typeof(Control))]
     [ProvideProperty("AllowEmpty", typeof(Control))]
     [ProvideProperty("AllowOverRange", typeof(Control))]
     [ProvideProperty("AllowZero", typeof(Control))]
@@ -294,6 +298,70 @@ namespace Agilent.Analytical.UIShared
             }
             return info;
         }
+
+        #region Actual display properties
+
+        [DisplayName("Actual Format")]
+        [Description("numeric format string for any actual")]
+        [Category("Quantity Description"), DefaultValue("G4")]
+        public string GetActualFormat(Control ctrl)
+        {
+            return (m_controls.ContainsKey(ctrl)) ? m_controls[ctrl].ActualFormat : string.Empty;
+        }
+        public void SetActualFormat(Control ctrl, string actualFormat)
+        {
+            if (ctrl == null)
+                return;
+
+            GetQPInfo(ctrl).ActualFormat = actualFormat;
+        }
+
+        [DisplayName("Actual Foreground")]
+        [Description("Color of the actual display's text")]
+        [Category("Quantity Description"), DefaultValue("Maroon")]
+        public string GetActualForeground(Control ctrl)
+        {
+            return (m_controls.ContainsKey(ctrl)) ? m_controls[ctrl].ActualForeground : "Transparent";
+        }
+        public void SetActualForeground(Control ctrl, string actualForeground)
+        {
+            if (ctrl == null)
+                return;
+
+            GetQPInfo(ctrl).ActualForeground = actualForeground;
+        }
+
+        [DisplayName("Actual Background")]
+        [Description("Color of the actual display's background")]
+        [Category("Quantity Description"), DefaultValue("LightGoldenrodYellow")]
+        public string GetActualBackground(Control ctrl)
+        {
+            return (m_controls.ContainsKey(ctrl)) ? m_controls[ctrl].ActualBackground : "Transparent";
+        }
+        public void SetActualBackground(Control ctrl, string actualBackground)
+        {
+            if (ctrl == null)
+                return;
+
+            GetQPInfo(ctrl).ActualBackground = actualBackground;
+        }
+
+        [DisplayName("Actual Divider")]
+        [Description("Color of the actual display's dividing line")]
+        [Category("Quantity Description"), DefaultValue("Black")]
+        public string GetActualDivider(Control ctrl)
+        {
+            return (m_controls.ContainsKey(ctrl)) ? m_controls[ctrl].ActualDivider : "Transparent";
+        }
+        public void SetActualDivider(Control ctrl, string actualDivider)
+        {
+            if (ctrl == null)
+                return;
+
+            GetQPInfo(ctrl).ActualDivider = actualDivider;
+        }
+
+        #endregion
 
         #region Property AllowEmpty - common to TextBoxes and ComboBoxes
 
@@ -1095,6 +1163,56 @@ namespace Agilent.Analytical.UIShared
             // empty.
             if (m_controls.ContainsKey(ctrl))
                 m_controls[ctrl].EmptyPrompt = prompt;
+        }
+
+        public void ShowActual(TextBox tb, double actual)
+        {
+            if (tb == null)
+                return;
+
+            QPInfo qpi = TryGetQPInfo(tb);
+            if (qpi == null || qpi.UnitsType == UnitsTypes.None)
+                return;
+
+            using (Graphics gfx = tb.CreateGraphics())
+            {
+                // Three pixels are taken off each measured width to trim the padding that
+                // MeasureString adds.
+                float lspace = gfx.MeasureString(qpi.FormatDisplay(true), tb.Font).Width - 3;
+                string oldText = qpi.FormatDisplay(qpi.Actual, true, qpi.ActualFormat);
+
+                qpi.Actual = actual;
+                string actText = qpi.FormatDisplay(actual, true, qpi.ActualFormat);
+                float rwidth = gfx.MeasureString(actText, tb.Font).Width - 3;
+                // By default, each half of the box goes to one value: the entry on the left and
+                // the actual value on the right.
+                float totalspace = tb.Width / 2;
+                if (rwidth > totalspace || lspace > totalspace)
+                {   // the numbers don't fit in symmetrically, so allocate as required
+                    // When both values fit side by side, the right value gets its full width.
+                    // Otherwise the left value keeps its width and the actual value is clipped.
+                    if ((lspace + rwidth <= tb.Width) && (lspace <= totalspace))
+                        totalspace = tb.Width - rwidth;                                                         // what remains for the left number
+                    else
+                        totalspace = lspace;                                                                    // looks like you got to have it
+                }
+                using (Bitmap actValue = new Bitmap(tb.Width - (int)totalspace, tb.Height, gfx))
+                {
+                    using (Graphics gfxAct = Graphics.FromImage(actValue))
+                    {
+                        gfxAct.FillRectangle(qpi.BackgroundBrush, 0, 0, actValue.Width, actValue.Height);
+                        gfxAct.DrawLine(qpi.DividerPen, 0, 0, 0, actValue.Height);
+                        gfxAct.DrawString(actText, tb.Font, qpi.ForegroundBrush, 0, 1);
+                    }
+
+                    // The box is refreshed only when the actual text changed. The overlay is then
+                    // drawn straight onto the control surface, so it lasts only until the next
+                    // repaint.
+                    if (oldText != actText)
+                        tb.Refresh();
+                    gfx.DrawImage(actValue, totalspace - 1, 0);            // with the -1 it gives a little separation, without it there is just a merge/dash
+                }   // seems this will not update when the text in the control is changed until the refresh is forced
+            }
         }
 
         #endregion Not property related methods

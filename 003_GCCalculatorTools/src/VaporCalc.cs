@@ -6,7 +6,7 @@ using System.Xml;
 using Agilent.Analytical.AgGCDB;
 using System.Drawing;
 using System.Text;
-using Agilent.Analytical.UIShared.Units;
+using static Agilent.Analytical.UIShared.Units;
 
 namespace GC_Calculator_Tools
 {
@@ -174,16 +174,16 @@ namespace GC_Calculator_Tools
             {
                 if (this.rb_Kpa.Checked)
                 {
-                    return EPressureUnits.kPa;
+                    return EPressureUnits.KPA;
                 }
                 else if (this.rb_Bar.Checked)
                 {
-                    return EPressureUnits.bar;
+                    return EPressureUnits.BAR;
                 }
                 else
                 {
                     // Also returned when no button is checked.
-                    return EPressureUnits.psi;
+                    return EPressureUnits.PSI;
                 }
             }
             set
@@ -192,13 +192,13 @@ namespace GC_Calculator_Tools
                 switch (units)
                 {
                     // passed in item determines radio button to check
-                    case EPressureUnits.kPa:
+                    case EPressureUnits.KPA:
                         this.rb_Kpa.Checked = true;
                         break;
-                    case EPressureUnits.psi:
+                    case EPressureUnits.PSI:
                         this.rb_Psi.Checked = true;
                         break;
-                    case EPressureUnits.bar:
+                    case EPressureUnits.BAR:
                         this.rb_Bar.Checked = true;
                         break;
                     // Other values leave the current selection.
