@@ -277,10 +277,10 @@ namespace GC_Calculator_Tools
             {
                 // used when copying an existing liner to the GC Method Instance
                 Liner l;
-                // Volume comes from the selected liner entry and the name from tbox_LinerName. A
-                // liner must be selected, since index -1 throws.
+                // Name and volume come from the selected liner entry. A liner must be selected,
+                // since index -1 throws.
                 l.volume = this.linerArray.Values[this.cb_liner.SelectedIndex].volume;
-                l.name = this.tbox_LinerName.Text;
+                l.name = this.linerArray.Values[this.cb_liner.SelectedIndex].name;
                 return l;
             }
             set
