@@ -48,7 +48,7 @@ namespace GC_Calculator_Tools
 			}
 
 			eventInfo1.AddEventHandler(obj1,new EventHandler(binder.SourceChanged));
-			eventInfo2.AddEventHandler(obj2, new EventHandler(binder.SourceChanged));
+			eventInfo2.AddEventHandler(obj2, new EventHandler(binder.DestinationChanged));
 
 			// The first sync runs from destination to source, so the destination's current value
 			// wins when the binding is made.
