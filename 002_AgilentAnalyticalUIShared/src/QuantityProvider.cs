@@ -2168,6 +2168,8 @@ namespace Agilent.Analytical.UIShared
                         // This is handled by Force the Format event on all controls. Each will only reread their
                         // portion of the environment based on the (new) state of the "PU" translation (mV, PSI, kPa).
                         item.Value.NotifyPropertyChanged("PU");
+                        // Mono's bindings do not listen to PropertyChanged, so the value is read again.
+                        ctrl.DataBindings["Text"]?.ReadValue();
                     }
                 }
             }
