@@ -192,6 +192,17 @@ namespace Tests
         }
 
         [Fact]
+        public void EnumNamesComeFromTheLibraryStrings()
+        {
+            i18NEnum<Units.EPressureUnits> units = new i18NEnum<Units.EPressureUnits>();
+            Assert.Equal("kPa", units.Display(Units.EPressureUnits.KPA));
+            Assert.Equal(Units.EPressureUnits.PSI, units.Match("PSI"));
+            Assert.Equal("bar", new WrapEnum<Units.EPressureUnits>(Units.EPressureUnits.BAR).ToString());
+            Assert.Equal("<He>", new i18NEnum<GasType>().Display(GasType.He));
+            Assert.Equal(2.0, Pneumatics.HoldupVelocity(25, 30), 12);
+        }
+
+        [Fact]
         public void TryParseDefaultFallsBack()
         {
             Assert.Equal(3.0, Utility.TryParseDefault("abc", 3.0));
