@@ -11,7 +11,6 @@ namespace GC_Calculator_Tools
         [STAThread]
         static void Main()
         {
-            Application.EnableVisualStyles();
             VaporCalc calc = new VaporCalc();
             calc.IsStandAlone = true;
             Form form = new Form();

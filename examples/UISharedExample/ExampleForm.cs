@@ -78,7 +78,6 @@ namespace UISharedExample
         [STAThread]
         static void Main()
         {
-            Application.EnableVisualStyles();
             Application.Run(new ExampleForm());
         }
     }

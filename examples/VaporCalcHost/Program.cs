@@ -16,7 +16,6 @@ namespace VaporCalcHost
         [STAThread]
         static void Main()
         {
-            Application.EnableVisualStyles();
             VaporCalc calc = new VaporCalc();
             calc.IsStandAlone = false;
             calc.PressureUnits = Units.EPressureUnits.PSI;
