@@ -28,12 +28,6 @@ namespace DevExpress.XtraEditors
             ApplyAppearance();
         }
 
-        protected override void OnCreateControl()
-        {
-            ApplyAppearance();
-            base.OnCreateControl();
-        }
-
         private void ApplyAppearance()
         {
             if (Appearance.Options.UseBackColor)

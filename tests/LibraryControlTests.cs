@@ -129,20 +129,9 @@ namespace Tests
             }
         }
 
-        // Runs action on the first open form of type T once the modal loop shows it.
         static void WhenShown<T>(Action<T> action) where T : Form
         {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (form != null)
-                {
-                    timer.Dispose();
-                    action(form);
-                }
-            };
-            timer.Start();
+            Modal.WhenOpen(form => form is T, form => action((T)form));
         }
 
         [Fact]

@@ -21,25 +21,16 @@ namespace Tests
             Application.DoEvents();
         }
 
+        static Button Yes(Form form)
+        {
+            return form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+        }
+
         // Presses Yes on the MessageBox the click opens.
         static void ClickAndAnswerYes(CalcForm f, string button)
         {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    Button yes = open.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
-                    if (yes != null)
-                    {
-                        timer.Stop();
-                        yes.PerformClick();
-                    }
-                }
-            };
-            timer.Start();
+            Modal.WhenOpen(form => Yes(form) != null, form => Yes(form).PerformClick());
             Click(f, button);
-            timer.Dispose();
         }
 
         static List<string> Items(CalcForm f, string combo)

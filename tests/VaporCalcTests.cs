@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using GC_Calculator_Tools;
 using GC_Calculator_Tools.Properties;
@@ -48,6 +49,27 @@ namespace Tests
         public void Dispose()
         {
             Form.Dispose();
+        }
+    }
+
+    public static class Modal
+    {
+        /// <summary>
+        /// Runs action on the first open form that matches, once a modal loop shows it.
+        /// </summary>
+        public static void WhenOpen(Func<Form, bool> match, Action<Form> action)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(match);
+                if (form != null)
+                {
+                    timer.Dispose();
+                    action(form);
+                }
+            };
+            timer.Start();
         }
     }
 
