@@ -86,6 +86,17 @@ namespace Tests
             return bands;
         }
 
+        static int PagesFor(int lineCount)
+        {
+            using (MXPrintDocument doc = new MXPrintDocument(Enumerable.Repeat("Line", lineCount).ToArray(), Enumerable.Repeat(true, lineCount).ToArray()))
+            {
+                PreviewPrintController preview = new PreviewPrintController();
+                doc.PrintController = preview;
+                doc.Print();
+                return preview.GetPreviewPageInfo().Length;
+            }
+        }
+
         [Fact]
         public void PrintsPagesUnderAHeaderAndMarksUnequalLines()
         {
@@ -96,6 +107,8 @@ namespace Tests
                 doc.Watermark = true;
                 PreviewPrintController preview = new PreviewPrintController();
                 doc.PrintController = preview;
+                float linesPerPage = 0;
+                doc.PrintPage += (s, e) => linesPerPage = e.MarginBounds.Height / new Font("Courier New", 10).GetHeight(e.Graphics);
                 doc.Print();
                 PreviewPageInfo[] pages = preview.GetPreviewPageInfo();
                 Assert.Equal(doc.Pages, pages.Length);
@@ -107,6 +120,11 @@ namespace Tests
 
                 doc.Print();
                 Assert.Equal(pages.Length, doc.Pages);
+
+                // Six line slots hold the header; lines that exactly fill the rest make one page.
+                int pageFull = (int)linesPerPage - 5;
+                Assert.Equal(1, PagesFor(pageFull));
+                Assert.Equal(2, PagesFor(pageFull + 1));
             }
         }
     }

@@ -113,9 +113,9 @@ namespace GC_Calculator_Tools
 				_lineCount++;
 
 				// The header uses the first six line slots, so body lines stop once lineNum
-				// exceeds the page capacity; the next page then continues from the saved
-				// _lineCount.
-				if (lineNum > linesPerPage)
+				// exceeds the page capacity; while lines remain, the next page then continues
+				// from the saved _lineCount.
+				if (lineNum > linesPerPage && _lineCount < LineEquality.Length)
 				{
 					e.HasMorePages = true;
 					break;
