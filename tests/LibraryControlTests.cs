@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -126,6 +127,60 @@ namespace Tests
                 Assert.Single(read.Ramp);
                 Assert.Equal(7.0, read.TotalRampTime(), 9);
                 Assert.Equal("Ramp 1", f.Ramp.RunTimes.DataGridView.Rows[1].HeaderCell.Value);
+            }
+        }
+
+        // A user's entry in a grid cell, committed as the grid commits it.
+        static void TypeInto(DataGridView grid, int column, int row, string text)
+        {
+            grid.CurrentCell = grid[column, row];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            grid.NotifyCurrentCellDirty(true);
+            grid.EndEdit();
+        }
+
+        [Fact]
+        public void RampTypedIntoTheNewRowIsTimed()
+        {
+            using (ExampleForm f = Shown())
+            {
+                DataGridView grid = f.Ramp.RunTimes.DataGridView;
+                TypeInto(grid, f.Ramp.Rates.Index, 2, "20");
+                TypeInto(grid, f.Ramp.Values.Index, 2, "300");
+                TypeInto(grid, f.Ramp.HoldTimes.Index, 2, "1");
+                grid.CurrentCell = grid[f.Ramp.HoldTimes.Index, 0];
+
+                Assert.Equal("Ramp 2", grid.Rows[2].HeaderCell.Value);
+                Assert.Equal(24.0, grid[f.Ramp.RunTimes.Index, 2].Value);
+                Assert.True(grid.Rows[3].IsNewRow);
+            }
+        }
+
+        [Fact]
+        public void PressureTypedIntoTheGridIsStoredInRawUnits()
+        {
+            using (Form f = new Form())
+            using (QuantityProvider provider = new QuantityProvider(new Container()))
+            {
+                RampTable ramp = new RampTable();
+                provider.SetUnitsType(ramp, UnitsTypes.Pressure);
+                ramp.SetValueRange(0, 7e6);
+                f.Controls.Add(ramp);
+                provider.StartupBinding();
+                RampProgram program = new RampProgram { InitialValue = 1e6, InitialHoldTime = 1,
+                    Ramp = new[] { new RampLine { Rate = 1e5, Next = 2e6, HoldTime = 1 } } };
+                // As in the example: set once more after Mono's grid has its new row.
+                ramp.SetRamps(program, 5);
+                f.Show();
+                Application.DoEvents();
+                ramp.SetRamps(program, 5);
+                DataGridView grid = ramp.Values.DataGridView;
+
+                TypeInto(grid, ramp.Values.Index, 1, "20");
+                grid.CurrentCell = grid[ramp.HoldTimes.Index, 0];
+                Assert.Equal(20 / Units.MicroBarToPsi, ramp.GetRamps().Ramp[0].Next, 3);
+                Assert.Equal("20", grid[ramp.Values.Index, 1].FormattedValue);
             }
         }
 

@@ -17,6 +17,11 @@ namespace Agilent.Analytical.UIShared
 
             rampGrid.Columns[RunTimeColumn.Index].DefaultCellStyle.BackColor = rampGrid.BackgroundColor;
             txtPRValue.Validated+=new EventHandler(txtPRValue_Validated);
+            // For Mono, whose grid never raises DefaultValuesNeeded: it raises UserAddedRow for the
+            // new row as the user enters it.
+            if(Type.GetType("Mono.Runtime")!=null) {
+                rampGrid.UserAddedRow+=rampGrid_DefaultValuesNeeded;
+            }
 
 			// Every column holds double values; the casts throughout this class depend on it.
 			foreach( DataGridViewColumn col in rampGrid.Columns)

@@ -2015,6 +2015,13 @@ namespace Agilent.Analytical.UIShared
                 // columns without an entry.
                 dgv.CellFormatting += QDGCellFormatting;
                 dgv.CellParsing += QDGCellParsing;
+                // For Mono, whose grid never raises CellParsing: the text is parsed while the cell
+                // still holds its old value, and stored once the grid has set its own parse.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    dgv.CellValidating += MonoCellValidating;
+                    dgv.CellValueChanged += MonoCellValueChanged;
+                }
             }
         }
 
@@ -2090,6 +2097,8 @@ namespace Agilent.Analytical.UIShared
                 {
                     dgv.CellFormatting -= QDGCellFormatting;
                     dgv.CellParsing -= QDGCellParsing;
+                    dgv.CellValidating -= MonoCellValidating;
+                    dgv.CellValueChanged -= MonoCellValueChanged;
                 }
                 m_dgv.Clear();
                 m_dgColumns.Clear();
@@ -2565,6 +2574,28 @@ namespace Agilent.Analytical.UIShared
                     }
                 }
             }
+        }
+
+        // For Mono: the parse of the cell being committed, which its grid stores over its own.
+        private DataGridViewCellParsingEventArgs m_monoParsed;
+
+        private void MonoCellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+        {
+            DataGridView dgv = (DataGridView)sender;
+            m_monoParsed = e.Cancel ? null : new DataGridViewCellParsingEventArgs(e.RowIndex, e.ColumnIndex,
+                Convert.ToString(e.FormattedValue), typeof(double), dgv[e.ColumnIndex, e.RowIndex].InheritedStyle);
+            if (m_monoParsed != null)
+                QDGCellParsing(sender, m_monoParsed);
+        }
+
+        private void MonoCellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridViewCellParsingEventArgs parsed = m_monoParsed;
+            m_monoParsed = null;
+            DataGridView dgv = (DataGridView)sender;
+            if (parsed != null && parsed.ParsingApplied && dgv.IsCurrentCellInEditMode
+                && parsed.RowIndex == e.RowIndex && parsed.ColumnIndex == e.ColumnIndex)
+                dgv[e.ColumnIndex, e.RowIndex].Value = parsed.Value;
         }
 
         #endregion
