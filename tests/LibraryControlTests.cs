@@ -158,6 +158,41 @@ namespace Tests
         }
 
         [Fact]
+        public void ProgramSetInLoadIsTimed()
+        {
+            Exception thrown = null;
+            ThreadExceptionEventHandler record = (s, e) => thrown = e.Exception;
+            Application.ThreadException += record;
+            try
+            {
+                using (Form f = new Form())
+                using (QuantityProvider provider = new QuantityProvider(new Container()))
+                {
+                    RampTable ramp = new RampTable();
+                    provider.SetUnitsType(ramp, UnitsTypes.Temperature);
+                    ramp.SetValueRange(-80, 450);
+                    f.Controls.Add(ramp);
+                    provider.StartupBinding();
+                    f.Load += (s, e) => ramp.SetRamps(new RampProgram { InitialValue = 50, InitialHoldTime = 1,
+                        Ramp = new[] { new RampLine { Rate = 10, Next = 200, HoldTime = 2 } } }, 5);
+                    f.Show();
+                    Application.DoEvents();
+                    DataGridView grid = ramp.RunTimes.DataGridView;
+
+                    Assert.Null(thrown);
+                    Assert.Equal(1.0, grid[ramp.RunTimes.Index, 0].Value);
+                    Assert.Equal(18.0, grid[ramp.RunTimes.Index, 1].Value);
+                    Assert.True(grid.Rows[2].IsNewRow);
+                    Assert.Equal(18.0, ramp.GetRamps().TotalRampTime(), 9);
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= record;
+            }
+        }
+
+        [Fact]
         public void PressureTypedIntoTheGridIsStoredInRawUnits()
         {
             using (Form f = new Form())
@@ -170,11 +205,9 @@ namespace Tests
                 provider.StartupBinding();
                 RampProgram program = new RampProgram { InitialValue = 1e6, InitialHoldTime = 1,
                     Ramp = new[] { new RampLine { Rate = 1e5, Next = 2e6, HoldTime = 1 } } };
-                // As in the example: set once more after Mono's grid has its new row.
                 ramp.SetRamps(program, 5);
                 f.Show();
                 Application.DoEvents();
-                ramp.SetRamps(program, 5);
                 DataGridView grid = ramp.Values.DataGridView;
 
                 TypeInto(grid, ramp.Values.Index, 1, "20");

@@ -524,7 +524,11 @@ namespace Agilent.Analytical.UIShared
         #endregion
 
         private void ResetRamps(RampProgram program, int maxRamps) {
-            rampGrid.Rows.Clear();
+            // A grid holding only its placeholder row has nothing to clear; Mono's Rows.Clear
+            // throws on it.
+            if(rampGrid.RowCount!=1 || !rampGrid.Rows[0].IsNewRow) {
+                rampGrid.Rows.Clear();
+            }
 
             m_emptyGrid=program==null;
             if(m_emptyGrid) {
@@ -688,6 +692,11 @@ namespace Agilent.Analytical.UIShared
 			// A new ramp starts with rate 0 and the previous row's value, so it adds no time and
 			// no change until edited.
 			int ix=e.Row.Index-1;
+			// For Mono, which raises UserAddedRow for the placeholder of an empty grid: it has no
+			// previous row.
+			if(ix<0) {
+				return;
+			}
 			e.Row.Cells[ValueColumn.Index].Value=rampGrid.Rows[ix].Cells[ValueColumn.Index].Value;
 			e.Row.Cells[HoldTimeColumn.Index].Value=0.0;
 			e.Row.Cells[RateColumn.Index].Value=0.0;

@@ -56,9 +56,6 @@ namespace UISharedExample
                 Pressure, PressureUnits, Oven, Ramp, dialog, display, rtf });
             Provider.StartupBinding();
             SetOvenProgram();
-            // Mono's grid adds its new-row placeholder when it is first shown; the program is set
-            // again then, so every row is timed.
-            Shown += (s, e) => SetOvenProgram();
         }
 
         void SetOvenProgram()
