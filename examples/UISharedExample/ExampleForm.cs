@@ -55,11 +55,6 @@ namespace UISharedExample
                 new Label { Text = "Inlet pressure", Location = new Point(12, 15), Width = 100 },
                 Pressure, PressureUnits, Oven, Ramp, dialog, display, rtf });
             Provider.StartupBinding();
-            SetOvenProgram();
-        }
-
-        void SetOvenProgram()
-        {
             Ramp.SetRamps(new RampProgram {
                 InitialValue = 50, InitialHoldTime = 1, PostRunValue = 40,
                 Ramp = new[] { new RampLine { Rate = 10, Next = 200, HoldTime = 2 } } }, 5);
