@@ -121,8 +121,9 @@ namespace Tests
                 doc.Print();
                 Assert.Equal(pages.Length, doc.Pages);
 
-                // Six line slots hold the header; lines that exactly fill the rest make one page.
-                int pageFull = (int)linesPerPage - 5;
+                // Six line slots hold the header; lines that exactly fill the rest, above the
+                // bottom margin, make one page.
+                int pageFull = (int)linesPerPage - 6;
                 Assert.Equal(1, PagesFor(pageFull));
                 Assert.Equal(2, PagesFor(pageFull + 1));
             }

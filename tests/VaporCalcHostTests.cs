@@ -123,9 +123,13 @@ namespace Tests
                     Assert.DoesNotContain("Water", Items(f, "cb_solvent"));
                     Assert.Contains("<name>removed_Water</name>", File.ReadAllText(file));
 
+                    f.Calc.PressureUnits = Agilent.Analytical.UIShared.Units.EPressureUnits.PSI;
                     ClickAndAnswerYes(f, "btn_defSolv");
                     Assert.DoesNotContain("removed_", File.ReadAllText(file));
                     Assert.Contains("Water", Items(f, "cb_solvent"));
+                    // The restored list keeps the psi range and decimals.
+                    f.Set("ud_Pressure", 150);
+                    Assert.Equal("150.000", f.Text("ud_Pressure"));
                 }
             }
             finally

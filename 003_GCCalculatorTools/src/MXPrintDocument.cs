@@ -86,14 +86,18 @@ namespace GC_Calculator_Tools
 			}
 
 
-			g.DrawString(_pages.ToString(CultureInfo.CurrentUICulture), new Font("Verdana", 8),
+			// The page's own fonts are released when the page is done.
+			using Font pageNumberFont = new Font("Verdana", 8),
+			           titleFont = new Font("Agilent TT Condensed", 20, FontStyle.Regular),
+			           dateFont = new Font("Verdana", 10, FontStyle.Regular);
+			g.DrawString(_pages.ToString(CultureInfo.CurrentUICulture), pageNumberFont,
 									 Brushes.Black, e.PageBounds.Width/2f, e.MarginBounds.Bottom + 50);
 
-			g.DrawString(GC_Calculator_Tools.Properties.Resources.HdrMethodTranslation, new Font("Agilent TT Condensed", 20, FontStyle.Regular),
+			g.DrawString(GC_Calculator_Tools.Properties.Resources.HdrMethodTranslation, titleFont,
 			             Brushes.Black,
 			             lx, ty + lineNum*lineHeight);
 			lineNum += 2;
-			g.DrawString(System.DateTime.Now.ToLocalTime().ToString(), new Font("Verdana", 10, FontStyle.Regular), Brushes.Black, lx, ty + lineNum++*lineHeight);
+			g.DrawString(System.DateTime.Now.ToLocalTime().ToString(), dateFont, Brushes.Black, lx, ty + lineNum++*lineHeight);
 			lineNum += 3;
 
 			// The loop resumes at _lineCount, which persists across pages; it indexes with
@@ -112,10 +116,10 @@ namespace GC_Calculator_Tools
 
 				_lineCount++;
 
-				// The header uses the first six line slots, so body lines stop once lineNum
-				// exceeds the page capacity; while lines remain, the next page then continues
+				// The header uses the first six line slots, so body lines stop once the next slot
+				// would end below the margin; while lines remain, the next page then continues
 				// from the saved _lineCount.
-				if (lineNum > linesPerPage && _lineCount < LineEquality.Length)
+				if (lineNum + 1 > linesPerPage && _lineCount < LineEquality.Length)
 				{
 					e.HasMorePages = true;
 					break;

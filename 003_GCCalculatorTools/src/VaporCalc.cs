@@ -131,8 +131,12 @@ namespace GC_Calculator_Tools
                     this.UpdateLinerProperties();
                 }
             }
-            // Applies the kPa scroll limit and two decimals whatever type was passed.
-            this.SetInputDefaults();
+            // The kPa scroll limit and two decimals apply only while kPa is chosen. psi and bar
+            // keep the range and decimals that changePressureBar set for them.
+            if (this.currentUnits == 1)
+            {
+                this.SetInputDefaults();
+            }
         }
 
         /// <summary>
@@ -655,7 +659,7 @@ namespace GC_Calculator_Tools
                 {
                     // The bar shrank. Drawing through g is not kept by the panel, so the area
                     // right of the new end is painted white to hide the old, wider bar.
-                    SolidBrush whiteBrush = new SolidBrush(Color.White);
+                    using (SolidBrush whiteBrush = new SolidBrush(Color.White))
                     g.FillRectangle(whiteBrush, paintPos, 0, panel_CapacityBar.Size.Width - paintPos, panel_CapacityBar.Size.Height);
                 }
 
@@ -665,7 +669,7 @@ namespace GC_Calculator_Tools
                 this.redrawColor = barColor;
 
                 //finally we draw the colored rectangle
-                SolidBrush currentBrush = new SolidBrush(barColor);
+                using (SolidBrush currentBrush = new SolidBrush(barColor))
                 g.FillRectangle(currentBrush, 0, 0, paintPos, panel_CapacityBar.Size.Height);
 
                 //store so we may erase next paint
@@ -1521,8 +1525,8 @@ namespace GC_Calculator_Tools
             //code to force a redraw of the capacity bar in the correct color.
             if (redrawColor != Color.White)
             {
-                SolidBrush currentBrush = new SolidBrush(redrawColor);
-                g.FillRectangle(currentBrush, 0, 0,
+                using (SolidBrush currentBrush = new SolidBrush(redrawColor))
+                e.Graphics.FillRectangle(currentBrush, 0, 0,
                     redrawPaintPosition, panel_CapacityBar.Size.Height);
             }
 
