@@ -91,6 +91,11 @@ namespace Tests
                 Assert.False(f.Oven.SetpointTextBox.Visible);
                 Assert.True(Find<Label>(f.Oven, "lblSetpointZoneOff").Visible);
                 Assert.Equal(1, switched);
+
+                // With no checkbox left to turn it on, the setpoint zone is on again.
+                f.Oven.CanTurnOff = false;
+                Assert.True(f.Oven.SetpointTurnedOn);
+                Assert.True(f.Oven.SetpointTextBox.Visible);
             }
         }
 

@@ -140,8 +140,9 @@ namespace Agilent.Analytical.UIShared
         }
 
         /// <summary>
-        /// The provider is added to components so it is disposed with this control. Unit types
-        /// other than temperature, pressure and flow leave the columns and headers unchanged.
+        /// A provider that no container owns is added to components so it is disposed with this
+        /// control. Unit types other than temperature, pressure and flow leave the columns and
+        /// headers unchanged.
         /// </summary>
         public void Specialize(QuantityProvider qtyProvider, QPInfo info) {
             m_qtyProvider=qtyProvider;
@@ -154,7 +155,10 @@ namespace Agilent.Analytical.UIShared
 				components=new System.ComponentModel.Container();
             }
 
-            components.Add(m_qtyProvider);
+            // A provider that the form owns stays with the form, for its other controls.
+            if(m_qtyProvider.Container==null) {
+                components.Add(m_qtyProvider);
+            }
                 
             switch(info.UnitsType) {
                 case UnitsTypes.Temperature:
@@ -692,8 +696,8 @@ namespace Agilent.Analytical.UIShared
 			// A new ramp starts with rate 0 and the previous row's value, so it adds no time and
 			// no change until edited.
 			int ix=e.Row.Index-1;
-			// For Mono, which raises UserAddedRow for the placeholder of an empty grid: it has no
-			// previous row.
+			// The first row of an empty grid has no previous row to copy (Mono also raises
+			// UserAddedRow for the placeholder of an empty grid).
 			if(ix<0) {
 				return;
 			}

@@ -413,14 +413,16 @@ namespace Agilent.Analytical.UIShared
 			get { return this.m_canTurnOff; }
 			set
 			{
-				// The field must be set before the zone calls, because they do nothing while
-				// m_canTurnOff is false.
-				this.m_canTurnOff = value;
+				// The zone calls do nothing while m_canTurnOff is false, so the field allows them
+				// first and takes the new value after them; a zone turned off while it could be is
+				// then turned back on when it no longer can.
+				this.m_canTurnOff = true;
 
 				// zone gets turned on each time visibility changed so there isn't
 				// a looks-on but not really on problem
 				this.TurnSetpointOnOrOff(true);
 				this.TurnActualOnOrOff(true);
+				this.m_canTurnOff = value;
 				// Exactly one of the four label or checkbox controls is left visible. The checkbox
 				// appears only when the zones can be turned off.
 				if (this.LabelLocation == SetpointLabelLocation.Left)
@@ -1002,8 +1004,11 @@ namespace Agilent.Analytical.UIShared
 				if (value)
 				{
 					// A read-only setpoint takes the control's background and loses its border, so
-					// it looks like the actual box.
+					// it looks like the actual box. Its own color is kept for when it is editable
+					// again.
+					Color setpointBackColor = this.m_setpointBackColor;
 					this.SetpointBackColor = this.BackColor;
+					this.m_setpointBackColor = setpointBackColor;
 					this.SetpointBorderStyle = BorderStyle.None;
 				}
 				else
@@ -1107,9 +1112,12 @@ namespace Agilent.Analytical.UIShared
 			{
 				components = new System.ComponentModel.Container();
 			}
-			// From here on the provider is disposed together with this control, through components
-			// in Dispose.
-			components.Add(m_qtyProvider);
+			// A provider that no container owns is disposed together with this control, through
+			// components in Dispose. One the form owns stays with the form, for its other controls.
+			if (m_qtyProvider.Container == null)
+			{
+				components.Add(m_qtyProvider);
+			}
 
 			// CopyQPInfo gives both boxes the range from info. The next line then replaces the
 			// actual box's range with this control's own actual limits, so it must stay after both
