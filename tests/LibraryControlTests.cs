@@ -49,6 +49,8 @@ namespace Tests
                 Assert.Equal(50 / Units.MicroBarToPsi, f.Provider.GetRawValue(f.Pressure), 3);
                 Assert.True(changed.WaitOne(2000));
 
+                // Still out of range, then back in: the normal colour returns.
+                Enter(f.Pressure, "40");
                 Enter(f.Pressure, "1.5 bar");
                 Assert.Equal(1.5e6, f.Provider.GetRawValue(f.Pressure), 6);
                 Assert.NotEqual(QuantityProvider.AlarmColor, f.Pressure.BackColor);

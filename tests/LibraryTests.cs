@@ -144,6 +144,22 @@ namespace Tests
             double holdup = FlowEngine.ColumnHoldup(Pin, 0, T, L, D, t, GasType.He);
             Assert.Equal(L, FlowEngine.LengthFromHoldup(Pin, 0, T, holdup, D, t, GasType.He), 3);
             Assert.Equal(L, FlowEngine.LengthFromFlow(Pin, 0, T, flow, D, t, GasType.He), 3);
+
+            // Calibrating the length from a flow, then the diameter at that length, gives the
+            // diameter back.
+            double calL, calD;
+            Assert.True(FlowEngine.CalibrateColumn(out calL, out calD, Pin, 0, T, L, D, t, GasType.He, FlowEngine.PNTP, flow, 0, FlowEngine.CalibrationMode.LFROMF));
+            Assert.True(FlowEngine.CalibrateColumn(out calL, out calD, Pin, 0, T, calL, D, t, GasType.He, FlowEngine.PNTP, flow, 0, FlowEngine.CalibrationMode.DFROMF));
+            Assert.Equal(D, calD, 12);
+
+            // Two halves in series carry the flow of the whole column.
+            double[] pressures, velocities;
+            double totalHoldup;
+            FlowEngine.COPP half = new FlowEngine.COPP(T, L / 2, D, t, GasType.He);
+            double whole = FlowEngine.NewCompoundColumnFlow(Pin, 0, GasType.He,
+                new[] { new FlowEngine.COPP(T, L, D, t, GasType.He) }, out pressures, out velocities, out totalHoldup);
+            Assert.Equal(whole, FlowEngine.NewCompoundColumnFlow(Pin, 0, GasType.He, new[] { half, half },
+                out pressures, out velocities, out totalHoldup), 9);
         }
 
         [Fact]
@@ -179,6 +195,8 @@ namespace Tests
             string why;
             Assert.False(Utility.AreEqual(a, new Sample { Name = "x", Value = 2 }, out why));
             Assert.Contains("Value", why);
+            Assert.False(Utility.AreEqual(1.5m, 2.5m, out why));
+            Assert.Contains("2.5", why);
         }
 
         [Fact]

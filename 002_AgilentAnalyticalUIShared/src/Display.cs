@@ -236,10 +236,11 @@ namespace Agilent.Analytical.UIShared
         public void ShowDisplay()
         {
             // This only has an effect between Start(Control, ...) and the first time the timer
-            // shows the window.
+            // or this call shows the window.
             if (m_owner != null)
             {
                 s_instance.Show(m_owner);
+                m_owner = null;
             }
         }
     }

@@ -295,10 +295,11 @@ namespace Agilent.Analytical.UIShared
         public void ShowDisplay()
         {
             // m_owner is null once the deferred show has happened, so this only acts while that
-            // show is still pending.
+            // show is still pending. Clearing it here stops the tick from showing it again.
             if (this.m_owner != null)
             {
                 DisplayRtf.s_instance.Show(this.m_owner);
+                this.m_owner = null;
             }
         }
 

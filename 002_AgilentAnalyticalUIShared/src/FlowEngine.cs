@@ -318,8 +318,8 @@ namespace Agilent.Analytical.UIShared {
 
 		public static double OutletVelocity(double flow, double D, double t, double PgOut, double Tout) {
 			// The normal-condition flow is converted to the outlet pressure and temperature, then
-			// divided by the full-diameter cross section, film included.
-			return flow * PNTP / (PgOut + PNTP) / (Math.PI * D * D / 4.0) / (TNTP / (Tout + TK)) / 600000.0;
+			// divided by the cross section of the bore, inside the film.
+			return flow * PNTP / (PgOut + PNTP) / (Math.PI * (D - 2 * t) * (D - 2 * t) / 4.0) / (TNTP / (Tout + TK)) / 600000.0;
 		}
 
 		public static double GainFactor(COPCON ops1, COPCON ops2) {
@@ -636,7 +636,7 @@ namespace Agilent.Analytical.UIShared {
 				case CalibrationMode.LDCALIB:
 					// This product gives (L/d)², since holdup = L²/(velocity coefficient * d²).
 					// The modes below take its square root.
-					velocity = measuredHoldup * VelCo(PGin, PGout, PNTP, T, gas);
+					velocity = measuredHoldup * VelCo(PGin, PGout, Pamb, T, gas);
 					if (velocity <= 0)
 					{
 						return false;
@@ -650,7 +650,7 @@ namespace Agilent.Analytical.UIShared {
 			switch(mode)
 			{
 				case CalibrationMode.LFROMF:
-					temp = calD;
+					temp = calD - 2 * t;
 					temp *= temp;
 					temp *= temp;
 					calL = temp / flow;
@@ -852,10 +852,10 @@ namespace Agilent.Analytical.UIShared {
 					D[g_len] = 0;
 				}
 				// Only the first and last rows get a source term, from the fixed inlet and outlet
-				// squared pressures. Every interior row balances to zero, so all columns carry the
-				// same flow.
+				// squared pressures; with two columns both go into the one row. Every interior row
+				// balances to zero, so all columns carry the same flow.
 				D[0] = g[0] * pIntStart2;
-				D[cols - 2] = g[cols - 1] * pIntEnd2;
+				D[cols - 2] += g[cols - 1] * pIntEnd2;
 				double[] P2;
 				// A, B and C come straight from positive conductances, so B dominates each row. A
 				// failure here means a zero or non-finite conductance.

@@ -1783,10 +1783,11 @@ namespace Agilent.Analytical.UIShared
                 // This check for the enabled status of the control is required to ensure that we do not
                 // overwrite the default disabled color with the error color.
                 //
-                if (!ok)
+                if (!ok && ctrl.BackColor != QuantityProvider.AlarmColor)
                 {
                     // The control's current colour is taken as its normal colour before the alarm
-                    // colour is painted, so a later in-range result can restore it.
+                    // colour is painted, so a later in-range result can restore it. A control
+                    // already flagged keeps the normal colour saved then.
                     info.NormalColor = ctrl.BackColor;
                 }
                 // A disabled control always shows its normal colour, even when out of range, so

@@ -285,8 +285,8 @@ namespace Agilent.Analytical.UIShared
             StringBuilder sb = new StringBuilder();
             Type type1 = o1.GetType();
             ICollection iCollection1 = o1 as ICollection;
-            // Primitives, enums and DateTime are checked before strings and collections. A float
-            // lands here and is compared with Equals at full precision.
+            // Primitives, enums, DateTime, decimal and Guid are checked before strings and
+            // collections. A float lands here and is compared with Equals at full precision.
             if (IsSimpleValued(type1))
             {
                 // treat enums and any primitive the same way
@@ -422,12 +422,12 @@ namespace Agilent.Analytical.UIShared
         }
 
         /// <summary>
-        /// Simple means primitive, enum or DateTime. String is not included, and each caller
-        /// handles it separately. A null type gives false.
+        /// Simple means primitive, enum, DateTime, decimal or Guid. String is not included, and
+        /// each caller handles it separately. A null type gives false.
         /// </summary>
         static bool IsSimpleValued(Type t)
         {
-            return (t != null) && (t.IsPrimitive || t.IsEnum || t == typeof(DateTime));
+            return (t != null) && (t.IsPrimitive || t.IsEnum || t == typeof(DateTime) || t == typeof(decimal) || t == typeof(Guid));
         }
 
         /// <summary>
