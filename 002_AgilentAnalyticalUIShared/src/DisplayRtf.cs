@@ -259,7 +259,7 @@ namespace Agilent.Analytical.UIShared
         private DisplayRtf(string text, string title)
             : this()
         {
-            this.txtDisplayRtf.Text = text;
+            this.txtDisplayRtf.Rtf = @"{\rtf1 " + text + "}";
             // A null or empty title keeps the designer caption "DisplayLines".
             if (!String.IsNullOrEmpty(title))
             {
@@ -279,7 +279,9 @@ namespace Agilent.Analytical.UIShared
             {
                 this.txtDisplayRtf.AppendText(System.Environment.NewLine);
             }
-            this.txtDisplayRtf.AppendText(line);
+            // The line is read as rich text, so its formatting commands are applied.
+            this.txtDisplayRtf.Select(this.txtDisplayRtf.TextLength, 0);
+            this.txtDisplayRtf.SelectedRtf = @"{\rtf1 " + line + "}";
             // Keeps the newest line in view.
             this.txtDisplayRtf.ScrollToCaret();
         }
