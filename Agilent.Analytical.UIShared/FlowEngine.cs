@@ -816,13 +816,13 @@ namespace Agilent.Analytical.UIShared {
 			double pIntEnd2 = pIntEnd * pIntEnd;
 
 
-			pressures = new double[(int)cols + 1];
+			pressures = new double[cols + 1];
 			pressures[0] = PGin;
 			// Interior and outlet entries are held as absolute pressures until the final loop
 			// subtracts PNTP, while pressures[0] is already gauge. Any code reading pressures
 			// before that loop must allow for this mix.
-			pressures[(int)cols] = pIntEnd;
-			velocities = new double[(int)cols];
+			pressures[cols] = pIntEnd;
+			velocities = new double[cols];
 
 			if (NoFlow(PGin, PGout, ref pressures, ref velocities)) {
 				return 0;
@@ -846,9 +846,9 @@ namespace Agilent.Analytical.UIShared {
 				// Row k is the flow balance at the joint after column k: -g[k]*P[k-1]² +
 				// (g[k]+g[k+1])*P[k]² - g[k+1]*P[k+1]² = 0, in squared absolute pressures.
 				for (g_len = 0; g_len < cols-1; g_len++) {
-					A[g_len] = -g[(int)g_len];
-					C[g_len] = -g[(int)g_len + 1];
-					B[g_len] = g[(int)g_len] + g[(int)g_len + 1];
+					A[g_len] = -g[g_len];
+					C[g_len] = -g[g_len + 1];
+					B[g_len] = g[g_len] + g[g_len + 1];
 					D[g_len] = 0;
 				}
 				// Only the first and last rows get a source term, from the fixed inlet and outlet
@@ -927,12 +927,12 @@ namespace Agilent.Analytical.UIShared {
 			double pIntEnd2 = pIntEnd * pIntEnd;
 
 
-			pressures = new double[(int)cols + 1];
+			pressures = new double[cols + 1];
 			pressures[0] = PGin;
 			// Interior and outlet entries are held as absolute pressures until the final loop
 			// subtracts PNTP, while pressures[0] is already gauge.
-			pressures[(int)cols] = pIntEnd;
-			velocities = new double[(int)cols];
+			pressures[cols] = pIntEnd;
+			velocities = new double[cols];
 
 			if (NoFlow(PGin, PGout, ref pressures, ref velocities)) {
 				return 0;

@@ -1047,7 +1047,7 @@ namespace Agilent.Analytical.UIShared
         {
             if (m_controls.ContainsKey(ctrl))
             {
-                m_controls[ctrl].DisplayMultiplier = (double) value;
+                m_controls[ctrl].DisplayMultiplier = value;
             }
         }
 
@@ -1061,7 +1061,7 @@ namespace Agilent.Analytical.UIShared
         public void SetDisplayOffset(Control ctrl, double value)
         {
             if (m_controls.ContainsKey(ctrl))
-                m_controls[ctrl].DisplayOffset = (double)value;
+                m_controls[ctrl].DisplayOffset = value;
         }
 
         public double DisplayOffset(Control ctrl)
@@ -1079,8 +1079,8 @@ namespace Agilent.Analytical.UIShared
         {
             if (m_controls.ContainsKey(ctrl))
             {
-                m_controls[ctrl].MinValue = (double) lowLimit;
-                m_controls[ctrl].MaxValue = (double) highLimit;
+                m_controls[ctrl].MinValue = lowLimit;
+                m_controls[ctrl].MaxValue = highLimit;
 
                 UpdateTooltip(ctrl);
             }
@@ -1697,7 +1697,7 @@ namespace Agilent.Analytical.UIShared
         /// <param name="value">
         ///  TRUE if the display of a column's tooltip is to be suppressed, FALSE otherwise.
         /// </param>
-        public void SetDGMaximumValue(DataGridViewColumn dgvColumn, bool value)
+        public void SetDGNoTooltip(DataGridViewColumn dgvColumn, bool value)
         {
             if (dgvColumn == null)
             {
@@ -1730,11 +1730,11 @@ namespace Agilent.Analytical.UIShared
         {
             if (m_dgColumns.ContainsKey(dgvColumn))
             {
-                m_dgColumns[dgvColumn].DisplayMultiplier = (double)value;
+                m_dgColumns[dgvColumn].DisplayMultiplier = value;
             }
         }
 
-        public double DisplayMultipllier(DataGridViewColumn dgvColumn)
+        public double DisplayMultiplier(DataGridViewColumn dgvColumn)
         {
             return m_dgColumns.ContainsKey(dgvColumn)
                        ? m_dgColumns[dgvColumn].DisplayMultiplier
@@ -1745,7 +1745,7 @@ namespace Agilent.Analytical.UIShared
         {
             if (m_dgColumns.ContainsKey(dgvColumn))
             {
-                m_dgColumns[dgvColumn].DisplayOffset = (double)value;
+                m_dgColumns[dgvColumn].DisplayOffset = value;
             }
         }
 
@@ -1760,8 +1760,8 @@ namespace Agilent.Analytical.UIShared
         {
             if (m_dgColumns.ContainsKey(dgvColumn))
             {
-                m_dgColumns[dgvColumn].MinValue = (double)lowLimit;
-                m_dgColumns[dgvColumn].MaxValue = (double)highLimit;
+                m_dgColumns[dgvColumn].MinValue = lowLimit;
+                m_dgColumns[dgvColumn].MaxValue = highLimit;
 
                 UpdateTooltip(dgvColumn);
             }

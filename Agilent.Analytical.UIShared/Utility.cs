@@ -26,7 +26,7 @@ namespace Agilent.Analytical.UIShared
         // From: http://social.msdn.microsoft.com/forums/en-us/wpf/thread/6fef218c-ff99-403f-8da0-617c25a158bc
         //
         private const uint GWL_EXSTYLE = 0xFFFFFFEC; //-20
-        private const uint WS_EX_CONTROLPARENT = (uint)0x00010000;
+        private const uint WS_EX_CONTROLPARENT = 0x00010000;
         [DllImport("user32.dll", EntryPoint = "GetWindowLong")]
         static extern uint GetWindowLong(IntPtr hWnd, uint nIndex);
         [DllImport("user32.dll", EntryPoint = "SetWindowLong")]

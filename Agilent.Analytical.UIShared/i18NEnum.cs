@@ -132,7 +132,7 @@ namespace Agilent.Analytical.UIShared
                 throw new TypeInitializationException("WrapEnum<> only uses an enum type!", null);
             }
             // Wraps the first value in Enum.GetValues order, which is sorted by underlying value.
-            this.Value = (TEnum)(((TEnum[])(Enum.GetValues(typeof(TEnum))))).GetValue(0);
+            this.Value = (TEnum)Enum.GetValues(typeof(TEnum)).GetValue(0);
         }
 
         public override string ToString()
