@@ -20,11 +20,8 @@ namespace GC_Calculator_Tools
 			this.destination = dest;
 			this.destinationProperties = destProp;
 
-			System.Type sourceType = src.GetType();
-			System.Type detinationType = dest.GetType();
-
-			sourcePropertyInfo = sourceType.GetProperty(srcProp);
-			destinationPropertyInfo = detinationType.GetProperty(destProp);
+			sourcePropertyInfo = src.GetType().GetProperty(srcProp);
+			destinationPropertyInfo = dest.GetType().GetProperty(destProp);
 		}
 
 		public static void Bind(object obj1, string prop1, object obj2, string prop2)
@@ -34,11 +31,8 @@ namespace GC_Calculator_Tools
 			string eventName1 = prop1 + "Changed";
 			string eventName2 = prop2 + "Changed";
 
-			System.Type tempType1 = obj1.GetType();
-			System.Type tempType2 = obj2.GetType();
-
-			EventInfo eventInfo1 = tempType1.GetEvent(eventName1);
-			EventInfo  eventInfo2 = tempType2.GetEvent(eventName2);
+			EventInfo eventInfo1 = obj1.GetType().GetEvent(eventName1);
+			EventInfo  eventInfo2 = obj2.GetType().GetEvent(eventName2);
 
 			Binder binder = new Binder(obj1,prop1,obj2,prop2);
 

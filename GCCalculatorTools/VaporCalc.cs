@@ -192,8 +192,7 @@ namespace GC_Calculator_Tools
             }
             set
             {
-                EPressureUnits units = value;
-                switch (units)
+                switch (value)
                 {
                     // passed in item determines radio button to check
                     case EPressureUnits.KPA:
@@ -1353,7 +1352,7 @@ namespace GC_Calculator_Tools
                 return;
             }
             this.fromScrollbar = true;
-            this.UpdateInletTemp((int)tbar_Temperature.Value / 10);
+            this.UpdateInletTemp(tbar_Temperature.Value / 10);
             this.UpdateVaporVolume();
 
         }
