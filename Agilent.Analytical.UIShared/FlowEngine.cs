@@ -699,7 +699,7 @@ namespace Agilent.Analytical.UIShared {
 			pOut = PUncorrected(PGin, PGout, Pamb) + Pamb;
 
 			fout = PGout + Pamb;
-			return (736310.7781851077 * (TNTP / PNTP) * (pOut * pOut - fout * fout) / (T + TK) / Viscosity(T, gas));
+			return (FLOWUNITS * Math.PI / 256 * (TNTP / PNTP) * (pOut * pOut - fout * fout) / (T + TK) / Viscosity(T, gas));
 		}
 
 		private static double VelCo(double PGin, double PGout, double Pamb, double T, GasType gas)

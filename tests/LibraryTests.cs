@@ -145,10 +145,11 @@ namespace Tests
             Assert.Equal(L, FlowEngine.LengthFromHoldup(Pin, 0, T, holdup, D, t, GasType.He), 3);
             Assert.Equal(L, FlowEngine.LengthFromFlow(Pin, 0, T, flow, D, t, GasType.He), 3);
 
-            // Calibrating the length from a flow, then the diameter at that length, gives the
-            // diameter back.
+            // Calibrating the length from a flow gives the length back, and the diameter at that
+            // length gives the diameter back.
             double calL, calD;
             Assert.True(FlowEngine.CalibrateColumn(out calL, out calD, Pin, 0, T, L, D, t, GasType.He, FlowEngine.PNTP, flow, 0, FlowEngine.CalibrationMode.LFROMF));
+            Assert.Equal(L, calL, 3);
             Assert.True(FlowEngine.CalibrateColumn(out calL, out calD, Pin, 0, T, calL, D, t, GasType.He, FlowEngine.PNTP, flow, 0, FlowEngine.CalibrationMode.DFROMF));
             Assert.Equal(D, calD, 12);
 
